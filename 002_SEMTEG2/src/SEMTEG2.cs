@@ -448,7 +448,7 @@ namespace SEMTEG2
                     Name = "nupIntegrationTime",
                     Label = "Integration Time (us)",
                     PropertyName = "IntegrationTime",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)(2.5M/100), //min
                     Max = (double)((UInt32.MaxValue + 1M) * 0.025M),
                     Step = (double)(2.5M/100),
@@ -489,7 +489,7 @@ namespace SEMTEG2
                     Name = "nupRstHighTime",
                     Label = "RST High Time (ns)",
                     PropertyName = "RstHighTime",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)CLK_PERIOD_NSEC_STEP,
                     Max = (double)256 * (double)CLK_PERIOD_NSEC_STEP,
                     Step = (double)CLK_PERIOD_NSEC_STEP,
@@ -528,7 +528,7 @@ namespace SEMTEG2
                     Name = "nupScanTime",
                     Label = "Scan Time (ns/pixel)",
                     PropertyName = "ScanTime",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)CLK_PERIOD_NSEC_STEP * 2, //min
                     Max = ((double)UInt16.MaxValue + 2) * (double)CLK_PERIOD_NSEC_STEP, //1.6Msec
                     Step = (double)CLK_PERIOD_NSEC_STEP,
@@ -567,7 +567,7 @@ namespace SEMTEG2
                     Name = "nupAsicDac0",
                     Label = "ASIC_DAC0 (mV)",
                     PropertyName = "ASIC_DAC0",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)0, //min   
                     Max = (double)(4095 * 0.4432M), //max
                     Step = (double)(0.4432M),
@@ -609,7 +609,7 @@ namespace SEMTEG2
                     Name = "nupAsicDac1",
                     Label = "ASIC_DAC1 (mV)",
                     PropertyName = "ASIC_DAC1",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)0, //min   
                     Max = (double)(4095 * 0.4432M) ,//max
                     Step = (double)(0.4432M),
@@ -648,7 +648,7 @@ namespace SEMTEG2
                     Name = "nupAsicDac2",
                     Label = "ASIC_DAC2 (mV)",
                     PropertyName = "ASIC_DAC2",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)0, //min   
                     Max = (double)(4095 * 0.4432M),  //max
                     Step = (double)(0.4432M),
@@ -688,7 +688,7 @@ namespace SEMTEG2
                     Name = "nupAsicDac3",
                     Label = "ASIC_DAC3 (mV)",
                     PropertyName = "ASIC_DAC3",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)0, //min   
                     Max = (double)(4095 * 0.4432M),  //max
                     Step = (double)(0.4432M),
@@ -728,7 +728,7 @@ namespace SEMTEG2
                     Name = "nupPrechargeTime",
                     Label = "Precharge Time (ns)",
                     PropertyName = "PrechargeTime",
-                    Control = SubBoardInterface.ControlType.NumericControl,
+                    Control = SubBoardInterface.ControlType.NumericUpDown,
                     Min = (double)CLK_PERIOD_NSEC_STEP,    //min
                     Max = (double)256 * (double)CLK_PERIOD_NSEC_STEP, //6.4 Usec
                     Step = (double)CLK_PERIOD_NSEC_STEP,
@@ -767,7 +767,7 @@ namespace SEMTEG2
                     Name = "chkEN_FREN_x",
                     Label = "EN_FREN",
                     PropertyName = "EN_FREN_x",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter() 
                     {
                         RegisterAddress = 0x1A,
@@ -782,7 +782,7 @@ namespace SEMTEG2
                     Name = "chkEN_HG",
                     Label = "EN_HG",
                     PropertyName = "EN_HG",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter() 
                     {
                         RegisterAddress = 0x1A,
@@ -797,7 +797,7 @@ namespace SEMTEG2
                     Name = "chkENBIAS2_x",
                     Label = "ENBIAS2",
                     PropertyName = "ENBIAS2_x",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter()
                     {
                         RegisterAddress = 0x1A,
@@ -812,7 +812,7 @@ namespace SEMTEG2
                     Name = "chkENBIAS1_NSF_x",
                     Label = "ENBIAS1_NSF",
                     PropertyName = "ENBIAS1_NSF_x",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter()
                     {
                         RegisterAddress = 0x1A,
@@ -828,7 +828,7 @@ namespace SEMTEG2
                     Name = "chkTeg",
                     Label = "TEG",
                     PropertyName = "Teg",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter()
                     {
                         RegisterAddress = 0x23,
@@ -844,7 +844,7 @@ namespace SEMTEG2
                     Name = "chkMemoryResetTiming",
                     Label = "Memory Reset Timing",
                     PropertyName = "MemoryResetTiming",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter()
                     {
                         RegisterAddress = 0x24,
@@ -860,7 +860,7 @@ namespace SEMTEG2
                     Name = "chkEnableAoutA",
                     Label = "use AOUTA",
                     PropertyName = "EnableAoutA",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                     RegisterParameter = new SubBoardInterface.RegisterParameter()
                     {
                         RegisterAddress = 0x24,
@@ -876,7 +876,7 @@ namespace SEMTEG2
                     Name = "chkInvertAdu",
                     Label = "Invert ADU Value",
                     PropertyName = "InvertAduValue",
-                    Control = SubBoardInterface.ControlType.Checkbox,
+                    Control = SubBoardInterface.ControlType.CheckBox,
                 }
             };
         }

@@ -142,7 +142,7 @@ namespace evberix
             }
 
             // 測定中の場合は停止の要否のみを確認
-            if ((stateMgr.CurrentState != AppState.Invalid) && (stateMgr.CurrentState != AppState.Connected))
+            if ((stateMgr.CurrentState != AppState.Disconnected) && (stateMgr.CurrentState != AppState.Connected))
             {
                 if (MessageBox.Show("A measurement is currently in progress.\nDo you want to stop the measurement and exit the application?"
                                 , "Measurement in Progress"
@@ -236,7 +236,7 @@ namespace evberix
             try
             {
                 // Loading is refused in every state but Invalid, including Connected.
-                if(mainModel.StateManager.CurrentState != AppState.Invalid)
+                if(mainModel.StateManager.CurrentState != AppState.Disconnected)
                 {
                     Utils.ShowInfoMessage("Please disconnect from the SEABAS3 before loading the setting file.");
                     return;

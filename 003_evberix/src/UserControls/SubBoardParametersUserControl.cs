@@ -119,7 +119,7 @@ namespace evberix.UserControls
                 string bindingPropertyName = "";
                 switch (p.Control)
                 {
-                    case ControlType.Checkbox:
+                    case ControlType.CheckBox:
                         ctrl = new CheckBox
                         {
                             Name = p.Name,
@@ -129,7 +129,7 @@ namespace evberix.UserControls
                         bindingPropertyName = "Checked";
                         break;
 
-                    case ControlType.Numeric:
+                    case ControlType.NumericUpDown:
                         // A missing Min, Max or Step becomes 0, 100 or 1, e.g. no limits give
                         // 0..100 in steps of 1.
                         var num = new NumericUpDown

@@ -47,7 +47,7 @@ namespace evberix.model
             _input = input;
         }
 
-        public void SetOutputQueueCollection(IEnumerable<BlockingCollection<RefCountedBuffer>> outputs)
+        public void SetOutputQueueCollection(params BlockingCollection<RefCountedBuffer>[] outputs)
         {
             _outputs = outputs;
         }

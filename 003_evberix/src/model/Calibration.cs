@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using evberix.file_format;
 
 namespace evberix.model
 {

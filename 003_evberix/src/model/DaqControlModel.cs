@@ -7,6 +7,7 @@ namespace evberix.model
     using System.Linq;
     using System.Text.RegularExpressions;
     using System.Threading;
+    using evberix.file_format;
     using evberix.util;
     using SubBoardInterface;
 
@@ -1308,7 +1309,7 @@ namespace evberix.model
             {
                 // Any mode other than plain Write reads the register first and skips the entry
                 // when the board already holds the same bytes.
-                if (setting.WriteMode != RegisterFile.WriteMode.Write)
+                if (setting.WriteMode != RegisterFile.WriteMode.WriteAlways)
                 {
                     try
                     {

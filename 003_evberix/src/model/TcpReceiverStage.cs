@@ -115,7 +115,7 @@ namespace evberix.model
             _tcpSocketTimeoutMsec = tcpSocketTimeoutMsec;
         }
 
-        public void SetOutputQueueCollection(IEnumerable<BlockingCollection<RefCountedBuffer>> outputs)
+        public void SetOutputQueueCollection(params BlockingCollection<RefCountedBuffer>[] outputs)
         {
             _outputs = outputs;
         }
