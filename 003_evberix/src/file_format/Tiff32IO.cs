@@ -58,7 +58,7 @@ namespace evberix.file_format
                     tif.ReadScanline(row, y);
                     for (int x = 0; x < width; x++)
                     {
-                        data[y * width + x] = asFloat ? BitConverter.ToSingle(row, x * 4) : BitConverter.ToUInt32(row, x * 4);
+                        data[y * width + x] = asFloat ? (double)BitConverter.ToSingle(row, x * 4) : BitConverter.ToUInt32(row, x * 4);
                     }
                 }
                 return data;

@@ -210,7 +210,7 @@ namespace evberix.model
                     }
                 }
 
-                outBuffer.Length = Params.PixelByteSize;
+                outBuffer.Length = Params.PixelDataSize;
                 outBuffer.EventDataNumber = buffer.EventDataNumber;
                 outBuffer.SubEventDataNumber = buffer.SubEventDataNumber;
                 outBuffer.Timestamp = buffer.Timestamp;
