@@ -1474,6 +1474,10 @@ namespace evberix.model
         /// </summary>
         public void CalcVisualization2DSumData()
         {
+            // The sum count and common-mode sums go with the buffers, also while running or paused.
+            visualizerModel.SetSumCount(daqControlModel.GetSumCount());
+            visualizerModel.SetSumCms(daqControlModel.GetSumCms());
+            visualizerModel.SetSumCmsThreshold(daqControlModel.GetSumCmsThreshold());
             visualizerModel.ConvertVizualization2DSumValue();
         }
 
