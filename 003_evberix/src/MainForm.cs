@@ -295,8 +295,12 @@ namespace evberix
                 }
 
                 // UseShellExecute opens the PDF with whatever program the shell associates with
-                // it.
-                Process.Start(new ProcessStartInfo(Utils.InstallDirFilePath(manualname)) { UseShellExecute = true });
+                // it. Mono's shell execute does not fall back to xdg-open for a file that is not
+                // executable, so on Unix the PDF is handed to xdg-open directly.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start(new ProcessStartInfo("xdg-open", $"\"{Utils.InstallDirFilePath(manualname)}\"") { UseShellExecute = false });
+                else
+                    Process.Start(new ProcessStartInfo(Utils.InstallDirFilePath(manualname)) { UseShellExecute = true });
             }
             catch (Exception err)
             {

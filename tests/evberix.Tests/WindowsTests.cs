@@ -1,0 +1,181 @@
+using evberix.Forms;
+using evberix.model;
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Text.Json;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace evberix.Tests
+{
+    /// <summary>
+    /// The start and the windows as Program joins them, on the display named by DISPLAY. The
+    /// program keeps config.json and setting.json beside the test assembly and sets the static
+    /// Params, so these run in the Params collection.
+    /// </summary>
+    [Collection("Params")]
+    public class WindowsTests
+    {
+        private static string InstallFile(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+
+        /// <summary>
+        /// Runs the body on an STA thread. A dialog left open fails the test instead of blocking it.
+        /// </summary>
+        private static void OnSta(Action body)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e; }
+                finally
+                {
+                    // A failed body leaves its windows open, and the next test looks for a single
+                    // viewer. The next MainModel, here or in another class, starts as a fresh install.
+                    foreach (var f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+                    File.Delete(InstallFile("config.json"));
+                    File.Delete(InstallFile("setting.json"));
+                }
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "The window thread is blocked, likely by a dialog.");
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// What Program.Main does, with the sub-board named in config.json and no setting.json yet.
+        /// </summary>
+        private static MainForm Start(string subBoard)
+        {
+            File.Delete(InstallFile("setting.json"));
+            var config = new AppConfigRoot();
+            config.AppConfig.SubBoardDllName = subBoard + ".dll";
+            File.WriteAllText(InstallFile("config.json"), JsonSerializer.Serialize(config));
+
+            Program.MainModelInstance = new MainModel();
+            var form = new MainForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+            => (T)parent.Controls.Find(name, true).Single();
+
+        private static ToolStripItem MenuItem(Form form, string menu, string item)
+            => ((ToolStripMenuItem)form.MainMenuStrip.Items[menu]).DropDownItems[item];
+
+        private static void ShowTab(MainForm form, string text)
+        {
+            var tabs = Find<TabControl>(form, "tabMain");
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == text);
+            Application.DoEvents();
+        }
+
+        private static void Exit(MainForm form)
+        {
+            MenuItem(form, "fileToolStripMenuItem", "exitToolStripMenuItem").PerformClick();
+            Application.DoEvents();
+        }
+
+        [Theory]
+        [InlineData("INTPIX4NUHT", 4)]
+        [InlineData("SEMTEG2", 6)]
+        public void StartOpensMainAndViewerWindowsForTheConfiguredSubBoard(string subBoard, int viewerTabs)
+        {
+            OnSta(() =>
+            {
+                var form = Start(subBoard);
+                var viewer = Application.OpenForms.OfType<ViewerForm>().Single();
+
+                Assert.True(form.Visible && viewer.Visible);
+                Assert.Equal($"VELSAVAN DAQ ({subBoard})", form.Text);
+                Assert.True(File.Exists(InstallFile("setting.json")));
+                Assert.Equal(viewerTabs, Find<TabControl>(viewer, "tabViewer").TabCount);
+                // The 2D image page is shown first; its memory-address slider only with SEMTEG2.
+                Assert.Equal(subBoard == "SEMTEG2", viewer.Controls.Find("mas", true)[0].Visible);
+                Exit(form);
+            });
+        }
+
+        [Fact]
+        public void DaqControlSettingEditedOnItsTabIsSavedAtExitAndLoadedAtTheNextStart()
+        {
+            OnSta(() =>
+            {
+                var form = Start("INTPIX4NUHT");
+                ShowTab(form, "DAQ Control Settings");
+                Find<NumericUpDown>(form, "nupHitCountingUpper").Value = 12000;
+                Exit(form);
+
+                Assert.True(form.IsDisposed);
+                Assert.Equal(12000, new MainModel().DaqSetting.HitCountingUpper);
+            });
+        }
+
+        [Fact]
+        public void OpenSettingFileLoadsAndChecksAnotherFileAndRefusesABrokenOne()
+        {
+            OnSta(() =>
+            {
+                var form = Start("INTPIX4NUHT");
+                ShowTab(form, "DAQ Control Settings");
+                var model = Program.MainModelInstance;
+                var other = Path.Combine(Path.GetTempPath(), "evberix-tests-setting.json");
+                var setting = model.CreateDefaultAppSetting(model.SubBoardSettingType, model.SubBoard, model.AppConfig);
+                setting.AppSetting.DaqSetting.HitCountingUpper = 5000;
+                setting.AppSetting.DaqSetting.MaxCalibCount = model.AppConfig.CalibMaxEvent + 1;
+                model.SaveAppSetting(other, setting, model.SubBoardSettingType);
+
+                // The steps of File > Open Setting File after the file is chosen.
+                model.LoadSettingFile(other);
+                model.DaqSetting.CheckConfig(model.AppConfig, out var message);
+                model.VisualizationSetting.CheckConfig(model.AppConfig, out _);
+                model.ApplyCurrentSettings();
+                model.RaiseSettingLoaded();
+
+                Assert.Equal(model.AppConfig.CalibMaxEvent, model.DaqSetting.MaxCalibCount);
+                Assert.NotEmpty(message);
+                Assert.Equal(5000, Find<NumericUpDown>(form, "nupHitCountingUpper").Value);
+
+                File.WriteAllText(other, "{\"AppSetting\": {");
+                var loaded = model.AppSettingRoot;
+                var error = Assert.Throws<Exception>(() => model.LoadSettingFile(other));
+                Assert.StartsWith("Failed to load", error.Message);
+                Assert.Same(loaded, model.AppSettingRoot);
+                Exit(form);
+            });
+        }
+
+        [Fact]
+        public void HelpAboutShowsTheVersionFromVersionTxt()
+        {
+            OnSta(() =>
+            {
+                var form = Start("INTPIX4NUHT");
+                Form dialog = null;
+                string text = null;
+                // Reads and closes the modal window from inside its own message loop.
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    text = string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                    dialog.Close();
+                };
+                timer.Start();
+                MenuItem(form, "helpToolStripMenuItem", "aboutToolStripMenuItem").PerformClick();
+
+                Assert.IsType<AboutForm>(dialog);
+                Assert.Contains("Version " + File.ReadAllText(InstallFile("version.txt")).Trim(), text);
+                Exit(form);
+            });
+        }
+    }
+}
