@@ -66,16 +66,12 @@ namespace Seabas3Stub
 
         private void Fill(Layout layout)
         {
-            int pixelCount = layout.XCount * layout.YCount;
-            ushort[] values = layout.Values;
             int common = Gauss() * 3 / 148;
-            for (int p = 0; p < values.Length; p++)
-            {
-                int noise = layout.Kind[p] == PixelKind.Noisy ? Gauss() : Gauss() * 6 / 148;
-                values[p] = Clamp(layout.Pedestal[p] + common + noise);
-            }
+
+            _random = FillPixels(layout.Frame, layout.Word, layout.Pedestal, layout.Kind, common, _random);
 
             // A few hits: a small cluster; with several memory planes it shows from one plane on.
+            int pixelCount = layout.XCount * layout.YCount;
             int hits = (int)(Next() % 4);
             for (int h = 0; h < hits; h++)
             {
@@ -86,35 +82,52 @@ namespace Seabas3Stub
                 for (int m = firstMemory; m < layout.Memories; m++)
                 {
                     int plane = m * pixelCount;
-                    AddHit(layout, values, plane, x, y, amplitude);
-                    AddHit(layout, values, plane, x - 1, y, amplitude / 4);
-                    AddHit(layout, values, plane, x + 1, y, amplitude / 4);
-                    AddHit(layout, values, plane, x, y - 1, amplitude / 4);
-                    AddHit(layout, values, plane, x, y + 1, amplitude / 4);
+                    AddHit(layout, plane, x, y, amplitude);
+                    AddHit(layout, plane, x - 1, y, amplitude / 4);
+                    AddHit(layout, plane, x + 1, y, amplitude / 4);
+                    AddHit(layout, plane, x, y - 1, amplitude / 4);
+                    AddHit(layout, plane, x, y + 1, amplitude / 4);
                 }
-            }
-
-            byte[] frame = layout.Frame;
-            int[] word = layout.Word;
-            for (int p = 0; p < values.Length; p++)
-            {
-                int at = 4 + 2 * word[p];
-                frame[at] = (byte)(values[p] >> 8);
-                frame[at + 1] = (byte)values[p];
             }
         }
 
-        private static void AddHit(Layout layout, ushort[] values, int plane, int x, int y, int amount)
+        /// <summary>
+        /// Pedestal, common offset and noise for every pixel, written big-endian at the pixel's
+        /// frame word. The random state (xorshift32) stays in a local for speed; the noise is the
+        /// sum of four random bytes, standard deviation about 148, scaled to 6 (83 / 2048) for a
+        /// normal pixel. Returns the random state.
+        /// </summary>
+        private static unsafe uint FillPixels(byte[] frame, int[] word, int[] pedestal, PixelKind[] kind, int common, uint r)
+        {
+            fixed (byte* frameStart = frame)
+            fixed (int* wordStart = word, pedestalStart = pedestal)
+            fixed (PixelKind* kindStart = kind)
+            {
+                byte* data = frameStart + 4;
+                for (int p = 0; p < word.Length; p++)
+                {
+                    r ^= r << 13;
+                    r ^= r >> 17;
+                    r ^= r << 5;
+                    int noise = (int)((r & 0xFF) + ((r >> 8) & 0xFF) + ((r >> 16) & 0xFF) + (r >> 24)) - 510;
+                    int value = pedestalStart[p] + common + (kindStart[p] == PixelKind.Noisy ? noise : (noise * 83) >> 11);
+                    value = value < 0 ? 0 : value > MaxValue ? MaxValue : value;
+                    byte* at = data + 2 * wordStart[p];
+                    at[0] = (byte)(value >> 8);
+                    at[1] = (byte)value;
+                }
+            }
+            return r;
+        }
+
+        private static void AddHit(Layout layout, int plane, int x, int y, int amount)
         {
             if (x < 0 || y < 0 || x >= layout.XCount || y >= layout.YCount)
                 return;
-            int p = plane + y * layout.XCount + x;
-            values[p] = Clamp(values[p] + amount);
-        }
-
-        private static ushort Clamp(int value)
-        {
-            return (ushort)(value < 0 ? 0 : value > MaxValue ? MaxValue : value);
+            int at = 4 + 2 * layout.Word[plane + y * layout.XCount + x];
+            int value = Math.Min(MaxValue, (layout.Frame[at] << 8 | layout.Frame[at + 1]) + amount);
+            layout.Frame[at] = (byte)(value >> 8);
+            layout.Frame[at + 1] = (byte)value;
         }
 
         private uint Next()
@@ -154,7 +167,6 @@ namespace Seabas3Stub
             public readonly int[] Word;
             public readonly int[] Pedestal;
             public readonly PixelKind[] Kind;
-            public readonly ushort[] Values;
 
             public Layout(ISubBoradInterface subBoard, ISubBoardSetting setting, string key)
             {
@@ -183,7 +195,6 @@ namespace Seabas3Stub
 
                 Pedestal = new int[count];
                 Kind = new PixelKind[count];
-                Values = new ushort[count];
                 for (int p = 0; p < count; p++)
                 {
                     int m = p / (XCount * YCount);
