@@ -206,6 +206,9 @@ namespace evberix
 
             if (_restartRequested)
             {
+                // Application.Restart closes the forms again, which re-enters this handler: the
+                // flag is cleared first so that pass only saves and closes.
+                _restartRequested = false;
                 try
                 {
                     Application.Restart();
