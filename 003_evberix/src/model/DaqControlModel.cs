@@ -873,7 +873,9 @@ namespace evberix.model
         public bool Stop(bool errorStopFlg = false)
         {
             // The receiver is told to stop before the board's DAQ flag is cleared. Then the stages
-            // are stopped from upstream to downstream.
+            // are stopped from upstream to downstream. The latch is set first: the receiver sees
+            // the stop's own disconnect, which must not raise a second (disconnect) stop.
+            ForceSetErrorOccured();
             tcpIn.PrepareStop();
             try
             {
@@ -921,7 +923,8 @@ namespace evberix.model
         /// <returns>true if the calibration was stopped successfully; otherwise, false.</returns>
         public bool StopCalib(bool errorStopFlg = false)
         {
-            // Prepare to stop
+            // Prepare to stop; as in Stop, the stop's own disconnect raises no second stop.
+            ForceSetErrorOccured();
             tcpIn.PrepareStop();
             try
             {

@@ -180,8 +180,9 @@ namespace evberix.model
                                 {
                                     buffer.Timestamp = DateTime.UtcNow;
                                 }
-                                totalRead += bytesRead;
-                                _count += bytesRead;
+                                // A read cut off by the pause's disconnect returns -1, which adds nothing.
+                                totalRead += Math.Max(bytesRead, 0);
+                                _count += Math.Max(bytesRead, 0);
                                 break;
                             }
                             if (bytesRead <= 0)
