@@ -216,6 +216,9 @@ namespace evberix.Forms
             try
             {
                 RefreshImage();
+                // Paints now: a refresh may take longer than the interval, and where timer ticks
+                // come before paint messages (Mono) the pictures would otherwise never be drawn.
+                Update();
             }
             catch (Exception ex)
             {
