@@ -56,6 +56,10 @@ namespace evberix.UserControls
             // CurrentItemChanged also fires when a bound property of the setting changes. Flags
             // such as EnableUnlimitetEvents or UsePedestalData then re-gate the controls at once.
             bnsDaqControl.CurrentItemChanged += (s, e) => UpdateControls(mainModel.StateManager);
+            // UsePedestalData and UseBadPixelMapData are edited on the DAQ Control Settings tab,
+            // whose binding does not raise this source's events, so the controls are re-gated
+            // when this tab is shown again.
+            VisibleChanged += (s, e) => UpdateControls(mainModel.StateManager);
 
             // This overrides the designer's maximum of 1000000. It must come after
             // InitializeComponent, which would otherwise reset it.
