@@ -10,8 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Text.Json;
 using System.Threading;
 using Xunit;
 
@@ -27,8 +25,6 @@ namespace evberix.Tests
     public class AcquisitionTests
     {
         private static readonly TimeSpan StepTimeout = TimeSpan.FromSeconds(15);
-
-        private static string InstallFile(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
 
         /// <summary>
         /// The stand-in's exe, built with the solution (and before this project through its
@@ -131,37 +127,6 @@ namespace evberix.Tests
         }
 
         /// <summary>
-        /// Runs the body on its own thread. A dialog (Utils.ShowErrorMessage) would block it, so it
-        /// fails the test after the timeout instead.
-        /// </summary>
-        private static void Guarded(Action body)
-        {
-            Exception error = null;
-            var thread = new Thread(() =>
-            {
-                try { body(); }
-                catch (Exception e) { error = e; }
-            }) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "The job is blocked, likely by an error dialog.");
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        /// <summary>
-        /// What Program.Main does for the model, with the sub-board named in config.json and no
-        /// setting.json yet.
-        /// </summary>
-        private static MainModel StartModel(string subBoard)
-        {
-            File.Delete(InstallFile("setting.json"));
-            var config = new AppConfigRoot();
-            config.AppConfig.SubBoardDllName = subBoard + ".dll";
-            File.WriteAllText(InstallFile("config.json"), JsonSerializer.Serialize(config));
-            return new MainModel();
-        }
-
-        /// <summary>
         /// The checks btnCalib, btnLoad and btnRun make before they call the model. The
         /// visualization check may only warn (the control shows that and goes on).
         /// </summary>
@@ -199,21 +164,21 @@ namespace evberix.Tests
             try
             {
                 standIn = new StandIn("INTPIX4NUHT");
-                Guarded(() => Job(standIn, output));
+                Install.Guarded(() => Job(standIn, output));
             }
             finally
             {
                 standIn?.Dispose();
                 scope.Dispose();
-                File.Delete(InstallFile("config.json"));
-                File.Delete(InstallFile("setting.json"));
+                File.Delete(Install.File("config.json"));
+                File.Delete(Install.File("setting.json"));
                 Directory.Delete(output, true);
             }
         }
 
         private static void Job(StandIn standIn, string output)
         {
-            var model = StartModel("INTPIX4NUHT");
+            var model = Install.StartModel("INTPIX4NUHT");
             var log = new List<string>();
             Action<Logger.Item> onLogWritten = item => { lock (log) log.Add(item.Message); };
             string Log() { lock (log) return string.Join(Environment.NewLine, log); }

@@ -22,7 +22,8 @@ namespace evberix.Tests
 
         public RbcpTests()
         {
-            Task.Run(() =>
+            // Its own thread: on the pool, a busy test run could start it after the client's timeout.
+            Task.Factory.StartNew(() =>
             {
                 try
                 {
@@ -36,7 +37,7 @@ namespace evberix.Tests
                     }
                 }
                 catch (Exception) { } // socket closed
-            });
+            }, TaskCreationOptions.LongRunning);
         }
 
         public void Dispose() => _device.Close();

@@ -3,9 +3,6 @@ using evberix.model;
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.ExceptionServices;
-using System.Text.Json;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,44 +16,24 @@ namespace evberix.Tests
     [Collection("Params")]
     public class WindowsTests
     {
-        private static string InstallFile(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
-
         /// <summary>
-        /// Runs the body on an STA thread. A dialog left open fails the test instead of blocking it.
+        /// Runs the body on an STA thread. A failed body leaves its windows open, and the next test
+        /// looks for a single viewer; the next MainModel, here or in another class, starts as a
+        /// fresh install.
         /// </summary>
-        private static void OnSta(Action body)
+        private static void OnSta(Action body) => Install.Guarded(body, () =>
         {
-            Exception error = null;
-            var thread = new Thread(() =>
-            {
-                try { body(); }
-                catch (Exception e) { error = e; }
-                finally
-                {
-                    // A failed body leaves its windows open, and the next test looks for a single
-                    // viewer. The next MainModel, here or in another class, starts as a fresh install.
-                    foreach (var f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
-                    File.Delete(InstallFile("config.json"));
-                    File.Delete(InstallFile("setting.json"));
-                }
-            }) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "The window thread is blocked, likely by a dialog.");
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
+            foreach (var f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+            File.Delete(Install.File("config.json"));
+            File.Delete(Install.File("setting.json"));
+        });
 
         /// <summary>
         /// What Program.Main does, with the sub-board named in config.json and no setting.json yet.
         /// </summary>
         private static MainForm Start(string subBoard)
         {
-            File.Delete(InstallFile("setting.json"));
-            var config = new AppConfigRoot();
-            config.AppConfig.SubBoardDllName = subBoard + ".dll";
-            File.WriteAllText(InstallFile("config.json"), JsonSerializer.Serialize(config));
-
-            Program.MainModelInstance = new MainModel();
+            Program.MainModelInstance = Install.StartModel(subBoard);
             var form = new MainForm();
             form.Show();
             Application.DoEvents();
@@ -94,7 +71,7 @@ namespace evberix.Tests
 
                 Assert.True(form.Visible && viewer.Visible);
                 Assert.Equal($"VELSAVAN DAQ ({subBoard})", form.Text);
-                Assert.True(File.Exists(InstallFile("setting.json")));
+                Assert.True(File.Exists(Install.File("setting.json")));
                 Assert.Equal(viewerTabs, Find<TabControl>(viewer, "tabViewer").TabCount);
                 // The 2D image page is shown first; its memory-address slider only with SEMTEG2.
                 Assert.Equal(subBoard == "SEMTEG2", viewer.Controls.Find("mas", true)[0].Visible);
@@ -173,7 +150,7 @@ namespace evberix.Tests
                 MenuItem(form, "helpToolStripMenuItem", "aboutToolStripMenuItem").PerformClick();
 
                 Assert.IsType<AboutForm>(dialog);
-                Assert.Contains("Version " + File.ReadAllText(InstallFile("version.txt")).Trim(), text);
+                Assert.Contains("Version " + File.ReadAllText(Install.File("version.txt")).Trim(), text);
                 Exit(form);
             });
         }
