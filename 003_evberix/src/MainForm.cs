@@ -196,7 +196,7 @@ namespace evberix
             viewer_form.AllowCloseFromMainForm = true;
             viewer_form.Close();
 
-            // Saving happens only on the pass where the state is Invalid or
+            // Saving happens only on the pass where the state is Disconnected or
             // Connected-then-disconnected. Earlier passes return before reaching it.
             mainModel.SaveSettingFile();
 
@@ -238,7 +238,7 @@ namespace evberix
         {
             try
             {
-                // Loading is refused in every state but Invalid, including Connected.
+                // Loading is refused in every state but Disconnected, including Connected.
                 if(mainModel.StateManager.CurrentState != AppState.Disconnected)
                 {
                     Utils.ShowInfoMessage("Please disconnect from the SEABAS3 before loading the setting file.");
