@@ -176,19 +176,20 @@ namespace evberix.model
                     dst[p] = useGain ? (gain[p] != 0 ? d / gain[p] : 0) : d;
                 }
 
-                // Common mode of this frame: the mean over calibrated good pixels without a hit
-                // (below three sigma of their noise).
+                // Common mode of this frame, by SumImageStage's rule: the mean over the pixels with
+                // a noise or bad-pixel entry that lie below three sigma of their noise; 0 unless
+                // the sum is positive.
                 double cm = 0;
                 int cmCount = 0;
                 for (int p = 0; p < dst.Length; p++)
                 {
-                    if (noise[p] != 0 && bad[p] == 0 && _rawFrame[p] - ped[p] < 3 * noise[p])
+                    if ((noise[p] != 0 || bad[p] != 0) && _rawFrame[p] - ped[p] < 3 * noise[p])
                     {
                         cm += dst[p];
                         cmCount++;
                     }
                 }
-                cm = cmCount > 0 ? cm / cmCount : 0;
+                cm = cm > 0 ? cm / cmCount : 0;
 
                 for (int p = 0; p < dst.Length; p++)
                 {
