@@ -213,12 +213,14 @@ namespace evberix.Forms
 
         private void tmrRenew_Tick(object sender, EventArgs e)
         {
+            // The interval counts from the end of the refresh: a refresh may take longer than the
+            // interval, and where timer ticks come before paint messages (Mono) no window would
+            // otherwise be drawn.
+            tmrRenew.Stop();
             try
             {
                 RefreshImage();
-                // Paints now: a refresh may take longer than the interval, and where timer ticks
-                // come before paint messages (Mono) the pictures would otherwise never be drawn.
-                Update();
+                tmrRenew.Start();
             }
             catch (Exception ex)
             {
