@@ -95,6 +95,86 @@ namespace evberix.Tests
         }
 
         [Fact]
+        public void ASingleKeyTypedIntoANumberFieldIsTakenWhenTheFieldIsLeftEachTime()
+        {
+            OnSta(() =>
+            {
+                var form = Start("INTPIX4NUHT");
+                ShowTab(form, "DAQ Control Settings");
+                var lower = Find<NumericUpDown>(form, "nupHitCountingLower");
+                var upper = Find<NumericUpDown>(form, "nupHitCountingUpper");
+                // Select all and one key is one text change; Tab moves the focus on.
+                foreach (var typed in new[] { "5", "7" })
+                {
+                    lower.Select();
+                    Application.DoEvents();
+                    lower.Text = typed;
+                    upper.Select();
+                    Application.DoEvents();
+                    Assert.Equal(int.Parse(typed), Program.MainModelInstance.DaqSetting.HitCountingLower);
+                }
+                Exit(form);
+
+                Assert.Equal(7, new MainModel().DaqSetting.HitCountingLower);
+            });
+        }
+
+        [Fact]
+        public void AutoRangeBoxEnablesItsManualRangeWhileOffAlsoAfterTheWindowWasDisabled()
+        {
+            OnSta(() =>
+            {
+                var form = Start("INTPIX4NUHT");
+                ShowTab(form, "Viewer Control");
+                var auto = Find<CheckBox>(form, "chkAuto2dRange");
+                var min = Find<NumericUpDown>(form, "nup2dMin");
+                var max = Find<NumericUpDown>(form, "nup2dMax");
+                Assert.False(min.Enabled || max.Enabled);
+
+                auto.Checked = false;
+                Assert.True(min.Enabled && max.Enabled);
+                // Mono disables the window under a dialog; the fields must not write that back.
+                form.Enabled = false;
+                form.Enabled = true;
+                Assert.True(min.Enabled && max.Enabled);
+                Assert.False(Program.MainModelInstance.VisualizationSetting.ImageAutoRange);
+
+                auto.Checked = true;
+                Assert.False(min.Enabled || max.Enabled);
+                Exit(form);
+            });
+        }
+
+        [Fact]
+        public void SettingSwitchesGateTheDaqControlTabAtOnce()
+        {
+            OnSta(() =>
+            {
+                var form = Start("INTPIX4NUHT");
+                var states = Program.MainModelInstance.StateManager;
+                // The state a connect leaves, without a board.
+                states.StartTransition(AppState.Connected);
+                states.CompleteTransition();
+                Application.DoEvents();
+                var events = Find<NumericUpDown>(form, "nupEventToTake");
+                Assert.True(events.Enabled);
+
+                Find<CheckBox>(form, "chkUnlimEvents").Checked = true;
+                Assert.False(events.Enabled);
+                // Load Calibration Data needs a calibration file switch from the other tab.
+                var load = Find<Button>(form, "btnLoad");
+                Assert.False(load.Enabled);
+                ShowTab(form, "DAQ Control Settings");
+                Find<CheckBox>(form, "chkUsePedestalData").Checked = true;
+                Assert.True(load.Enabled);
+
+                states.StartTransition(AppState.Disconnected);
+                states.CompleteTransition();
+                Exit(form);
+            });
+        }
+
+        [Fact]
         public void OpenSettingFileLoadsAndChecksAnotherFileAndRefusesABrokenOne()
         {
             OnSta(() =>

@@ -53,13 +53,9 @@ namespace evberix.UserControls
 
             mainModel.MeasurementClosed += OnMeasurementClosed;
 
-            // CurrentItemChanged also fires when a bound property of the setting changes. Flags
-            // such as EnableUnlimitetEvents or UsePedestalData then re-gate the controls at once.
-            bnsDaqControl.CurrentItemChanged += (s, e) => UpdateControls(mainModel.StateManager);
-            // UsePedestalData and UseBadPixelMapData are edited on the DAQ Control Settings tab,
-            // whose binding does not raise this source's events, so the controls are re-gated
-            // when this tab is shown again.
-            VisibleChanged += (s, e) => UpdateControls(mainModel.StateManager);
+            // A binding's write to the setting re-gates the controls at once, for flags such as
+            // EnableUnlimitetEvents, or UsePedestalData edited on the DAQ Control Settings tab.
+            Utils.AttachItemPropertyChangedHandler(bnsDaqControl, (s, e) => UpdateControls(mainModel.StateManager));
 
             // This overrides the designer's maximum of 1000000. It must come after
             // InitializeComponent, which would otherwise reset it.

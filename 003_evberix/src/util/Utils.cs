@@ -74,10 +74,25 @@ public static class Utils
     }
 
     /// <summary>
-    /// NumericUpDown empty text is converted to zero or the minimum value.
+    /// NumericUpDown empty text is converted to zero or the minimum value, and typed text is
+    /// taken when the control is left.
     /// </summary>
     public static void AttachEmptyConvertHandler(NumericUpDown nup)
     {
+        // Mono's NumericUpDown ignores the first text change after it writes its own text
+        // unchanged, as it does after each taken edit, so a single typed key is shown but not
+        // parsed. A text that is not the value yet is parsed here, before the Validated handlers.
+        nup.Validating += (s, e) =>
+        {
+            if (!decimal.TryParse(nup.Text, out decimal typed) || typed == nup.Value) return;
+            decimal value = Math.Max(nup.Minimum, Math.Min(nup.Maximum, typed));
+            // As below, an equal Value does not refresh the text, so Text is written directly.
+            if (nup.Value == value)
+                nup.Text = value.ToString("F" + nup.DecimalPlaces);
+            else
+                nup.Value = value;
+        };
+
         nup.Validated += (s, e) =>
         {
 
@@ -311,7 +326,10 @@ public static class Utils
             source,
             sourceProperty,
             true,
-            DataSourceUpdateMode.OnPropertyChanged
+            // The control only shows the source. A control property such as Enabled also changes
+            // with its parent, as when Mono disables the window under a dialog, and must not write
+            // that into the setting.
+            DataSourceUpdateMode.Never
         );
 
         // Format negates toward the control and Parse negates back, so the source keeps its own
@@ -331,5 +349,33 @@ public static class Utils
         }
 
         control.DataBindings.Add(b);
+
+        // A sibling binding that writes the same property does not tell this one under Mono, so
+        // the control is read again after each write.
+        if (source is BindingSource bindingSource)
+            AttachItemPropertyChangedHandler(bindingSource, (_, _) => b.ReadValue());
+    }
+
+    /// <summary>
+    /// Calls the handler after a binding writes a property of the binding source's current item.
+    /// .NET's BindingSource follows these writes and refreshes its bindings and raises
+    /// CurrentItemChanged; Mono's does neither, so a control that depends on a sibling's value
+    /// is not updated there. A PropertyDescriptor raises ValueChanged for each write a binding
+    /// makes, and the handler is moved to each new current item.
+    /// </summary>
+    public static void AttachItemPropertyChangedHandler(BindingSource bindingSource, EventHandler handler)
+    {
+        EventHandler hook = (_, _) =>
+        {
+            // An empty source has no current item.
+            if (bindingSource.Count == 0) return;
+            foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(bindingSource.Current))
+            {
+                pd.RemoveValueChanged(bindingSource.Current, handler);
+                pd.AddValueChanged(bindingSource.Current, handler);
+            }
+        };
+        bindingSource.CurrentChanged += hook;
+        hook(bindingSource, EventArgs.Empty);
     }
 }
