@@ -295,6 +295,17 @@ namespace evberix.Tests
             Tiff32IO.Load32TIFFtoArray(run.FilePath("sum.tif"), out width, out height, true);
             Assert.Equal((512, 512), (width, height));
             Assert.Equal(3U, daq.RunId);
+            // The threshold sums at the default threshold 0: no raw value lies at or below it, some
+            // raw - pedestal values do.
+            double[] Sum(string field)
+            {
+                var buffer = (LockedBufferByAddress<double>)typeof(MainModel).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(model);
+                var frame = new double[width * height];
+                buffer[0].CopyTo(frame, out _);
+                return frame;
+            }
+            Assert.True(Sum("sumImage2dBufferThreshold").All(v => v == 0));
+            Assert.Contains(Sum("sumImage2dBufferThresholdPed"), v => v < 0);
 
             // A second run, stopped by the user, as btnStop.
             CheckAndApply(model);

@@ -56,6 +56,11 @@ namespace evberix.Tests
             Assert.Equal(ped, Tiff32IO.Load32TIFFtoArray(pedFile, out int w, out int h, true));
             Assert.Equal((8, 2), (w, h));
             Assert.Equal(bad, Tiff32IO.Load32TIFFtoArray(badFile, out _, out _, true));
+
+            // Frames 2 above the stored pedestal: that offset, shared by every pixel, is taken off
+            // the input noise.
+            calib.CalcNoise(events.Select(e => e.Select(v => (ushort)(v + 2)).ToArray()).ToList(), 1);
+            Assert.Equal(noise, calib.GetInputNoise(1));
         }
     }
 }

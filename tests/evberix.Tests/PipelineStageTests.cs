@@ -130,6 +130,29 @@ namespace evberix.Tests
             Assert.Equal(1, reached);
         }
 
+        // One address of 4 pixels, pedestal 100 and noise 2: pixels 97, 99 and 98 lie below 3 sigma
+        // and give this event's common mode, -2; pixel 3 (110) is a hit and stays out.
+        [Fact]
+        public void SumImageStageAddsANegativeCommonModeToItsTotal()
+        {
+            Params.X_COUNT = 4; Params.Y_COUNT = 1; Params.MemoryAddressCount = 1;
+            double[][] Map(double v) => new[] { Enumerable.Repeat(v, 4).ToArray() };
+            var stage = new SumImageStage();
+            stage.SetSharedBuffer(new LockedBufferByAddress<double>(1, 4));
+            stage.SetThresholdBuffer(new LockedBufferByAddress<double>(1, 4));
+            stage.SetThresholdPedBuffer(new LockedBufferByAddress<double>(1, 4));
+            stage.SetHitCountingBuffer(new LockedBufferByAddress<double>(1, 4));
+            stage.SetPedestal(Map(100));
+            stage.SetGainMap(Map(1));
+            stage.SetInputNoise(Map(2));
+            stage.SetBadPixelMap(Map(0));
+
+            Run(stage, new[] { Block(new byte[] { 0, 97, 0, 99, 0, 98, 0, 110 }) });
+
+            Assert.Equal(1, stage.GetSumCount());
+            Assert.Equal(-2, stage.GetSumCms()[0]);
+        }
+
         // SEMTEG2 TEG frame (112 x 4, 8 memory planes). Raw layout after the 4-byte marker: 16 bytes of
         // header; with FREN each row holds the 8 planes' 112 samples one after another, without FREN
         // each plane is its own block behind a 4-byte plane header. Within 112 samples, channel block b

@@ -98,6 +98,15 @@ namespace evberix.Tests
             Assert.Throws<RbcpTimeout>(() => rbcp.Write(0x10, new byte[] { 1 }));
 
             Assert.InRange(watch.ElapsedMilliseconds, 150, 2000);
+
+            // SockConnection's request and reply ends the same way.
+            var sock = new SockConnection();
+            sock.UdpConnect("127.0.0.1", ((IPEndPoint)_device.Client.LocalEndPoint).Port);
+            var read = Task.Run(() => sock.UdpSendRead(new byte[] { 1 }, 1));
+            bool ended = ((IAsyncResult)read).AsyncWaitHandle.WaitOne(5000);
+            sock.UdpDisconnect();
+            Assert.True(ended, "UdpSendRead waits for ever");
+            Assert.IsType<SocketException>(read.Exception.InnerException);
         }
     }
 }

@@ -1,5 +1,6 @@
 using evberix.Forms;
 using evberix.model;
+using evberix.UserControls;
 using System;
 using System.IO;
 using System.Linq;
@@ -75,6 +76,28 @@ namespace evberix.Tests
                 Assert.Equal(viewerTabs, Find<TabControl>(viewer, "tabViewer").TabCount);
                 // The 2D image page is shown first; its memory-address slider only with SEMTEG2.
                 Assert.Equal(subBoard == "SEMTEG2", viewer.Controls.Find("mas", true)[0].Visible);
+                Exit(form);
+            });
+        }
+
+        [Fact]
+        public void MemoryAddressSliderKeepsItsAddressWhenShownAgainAndDisposesTheLabelsItReplaces()
+        {
+            OnSta(() =>
+            {
+                var form = Start("SEMTEG2");
+                var viewer = Application.OpenForms.OfType<ViewerForm>().Single();
+                var slider = (MemoryAddressSlider)viewer.Controls.Find("mas", true).Single(c => c.Parent.Parent is ProjectionProfileImageUserControl);
+                var projection = (ProjectionProfileImageUserControl)slider.Parent.Parent;
+                slider.Value = 3;
+                projection.EnableMemoryAddress(false);
+                Assert.Equal(0, projection.CurrentMemoryAddress);
+                projection.EnableMemoryAddress(true);
+                Assert.Equal(3, projection.CurrentMemoryAddress);
+
+                var labels = slider.Controls.OfType<Label>().ToList();
+                slider.Width += 40;
+                Assert.All(labels, label => Assert.True(label.IsDisposed));
                 Exit(form);
             });
         }

@@ -205,7 +205,7 @@ namespace evberix.Forms
 
             image_2d.pic2DImage.Image?.Dispose();
             image_2dsum.pic2DSumImage.Image?.Dispose();
-            histogram_1d.picHistImage?.Dispose();
+            histogram_1d.picHistImage.Image?.Dispose();
 
             projection_profile.picProjX.Image?.Dispose();
             projection_profile.picProjY.Image?.Dispose();
@@ -374,8 +374,8 @@ namespace evberix.Forms
                         {
                             bool enableProjection = mainModel.GetEnableProjection();
 
-                            if (enableProjection && projection_profile.GetPictureBoxProjXActualSize() != _previousProjectionXControlSize
-                                                 && projection_profile.GetPictureBoxProjYActualSize() != _previousProjectionYControlSize)
+                            if (enableProjection && (projection_profile.GetPictureBoxProjXActualSize() != _previousProjectionXControlSize
+                                                 || projection_profile.GetPictureBoxProjYActualSize() != _previousProjectionYControlSize))
                             {
                                 RefreshProjectinImage();
                             }

@@ -602,15 +602,23 @@ namespace evberix.UserControls
             // Shell execute opens the PDF with whichever program is associated with .pdf files. A
             // .pdf cannot be started directly as a process. Mono's shell execute does not fall back
             // to xdg-open for it, so on Unix the PDF is handed to xdg-open directly.
-            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            try
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", $"\"{manualPath}\"") { UseShellExecute = false });
-                return;
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdg-open", $"\"{manualPath}\"") { UseShellExecute = false });
+                    return;
+                }
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(manualPath)
+                {
+                    UseShellExecute = true,
+                });
             }
-            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(manualPath)
+            catch (Exception err)
             {
-                UseShellExecute = true,
-            });
+                Logger.Instance.Error(err.ToString());
+                Utils.ShowErrorMessage(err.Message);
+            }
         }
 
         private void chkUnlimEvents_CheckedChanged(object sender, EventArgs e)

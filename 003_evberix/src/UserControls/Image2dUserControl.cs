@@ -48,6 +48,7 @@ namespace evberix.UserControls
                 this.tlpMain.RowStyles[0].Height = DefaultTlpRowStyleHeight;
                 this.mas.Enabled = true;
                 this.mas.Visible = true;
+                this.CurrentMemoryAddress = this.mas.Value;
             }
             else
             {

@@ -180,12 +180,13 @@ public partial class MemoryAddressSlider : UserControl
         int leftInt = (int)Math.Round(left);
         int widthInt = (int)Math.Round(right) - leftInt;
 
-        e.Graphics.FillRectangle(
-            new SolidBrush(Color.FromArgb(200, 220, 240)),
-            leftInt, top,
-            widthInt,
-            thumbH
-        );
+        using (var trackBrush = new SolidBrush(Color.FromArgb(200, 220, 240)))
+            e.Graphics.FillRectangle(
+                trackBrush,
+                leftInt, top,
+                widthInt,
+                thumbH
+            );
 
         // サム
         int thumbW = 20;
@@ -221,7 +222,10 @@ public partial class MemoryAddressSlider : UserControl
                 oldLabels.Add(lbl);
         }
         foreach (Control c in oldLabels)
+        {
             this.Controls.Remove(c);
+            c.Dispose();
+        }
 
         // Both ends are included: range 0..8 gives nine labels.
         int count = _max - _min + 1;

@@ -50,6 +50,7 @@ namespace evberix.UserControls
                 tlpProjProf.RowStyles[0].Height = DefaultTlpRowStyleHeight;
                 mas.Enabled = true;
                 mas.Visible = true;
+                CurrentMemoryAddress = mas.Value;
             }
             else
             {

@@ -80,12 +80,12 @@ namespace evberix.model
             // Only the values 2 and 3 are accepted.
             if(InterTrigMode != 2 && InterTrigMode != 3)
             {
-                errMes += string.Format("InterTrigMode is invalid. it must be 2 or 3. but value is {0}", InterTrigMode);
+                errMes += string.Format("InterTrigMode is invalid. it must be 2 or 3. but value is {0}{1}", InterTrigMode, Environment.NewLine);
                 valid = false;
             }
             if(CalibMaxEvent <= 0)
             {
-                errMes += string.Format("CalibMaxEvent is invalid. it must be > 0. but value is {0}", CalibMaxEvent);
+                errMes += string.Format("CalibMaxEvent is invalid. it must be > 0. but value is {0}{1}", CalibMaxEvent, Environment.NewLine);
                 valid = false;
             }
             // The allowed histogram range, checked with the same rule as the ADU display range it

@@ -112,7 +112,7 @@ namespace evberix.model
                 }
             }
 
-            modeNoise /= eventCount;
+            modeNoise /= (double)eventCount * _pixelCount;
 
             foreach (var e in events)
             {

@@ -291,7 +291,7 @@ namespace evberix.model
         public bool Connect(string ipAddress, int tcpPort, int udpPort)
         {
             // The register client is created first. A failure of the version read below lands in
-            // the catch and returns false.
+            // the catch, which closes the client, and returns false.
             rbcp = new Rbcp(ipAddress, udpPort, 3000);
 
             try
@@ -318,6 +318,8 @@ namespace evberix.model
             }
             catch (Exception ex)
             {
+                rbcp.Dispose();
+                rbcp = null;
                 string msg = $"Failed to connect to SEABAS3: {ex.Message}";
                 Logger.Instance.Error(msg);
                 Logger.Instance.Error(ex.ToString());
@@ -831,8 +833,8 @@ namespace evberix.model
             // calibration arrays at the moment of the start.
             sumImage.SetInputQueue(queueSortToSum);
             sumImage.SetSharedBuffer(_imageSumBuffer);
-            sumImage.SetThresholdPedBuffer(_imageSumBufferThreshold);
-            sumImage.SetThresholdBuffer(_imageSumBufferPedThreshold);
+            sumImage.SetThresholdPedBuffer(_imageSumBufferPedThreshold);
+            sumImage.SetThresholdBuffer(_imageSumBufferThreshold);
             sumImage.SetHitCountingBuffer(_imageSumBufferHitCounting);
             // The threshold and hit-counting limits are read from the copies held by this model.
             // Changes made in the UI apply only after UpdateSettings and a new Run.

@@ -251,8 +251,8 @@ namespace evberix.model
 
                         // Adds this event's mean per address to a running total; dividing by
                         // GetSumCount gives the average across events.
-                        _cms[adr] += (cm > 0) ? cm / sum_count : 0;
-                        _cmsThreshold[adr] += (cms > 0) ? cms / cmcount : 0;
+                        _cms[adr] += (sum_count > 0) ? cm / sum_count : 0;
+                        _cmsThreshold[adr] += (cmcount > 0) ? cms / cmcount : 0;
 
                     } //END fixed
                 }

@@ -177,8 +177,8 @@ namespace evberix.model
                 }
 
                 // Common mode of this frame, by SumImageStage's rule: the mean over the pixels with
-                // a noise or bad-pixel entry that lie below three sigma of their noise; 0 unless
-                // the sum is positive.
+                // a noise or bad-pixel entry that lie below three sigma of their noise; 0 without
+                // such pixels.
                 double cm = 0;
                 int cmCount = 0;
                 for (int p = 0; p < dst.Length; p++)
@@ -189,7 +189,7 @@ namespace evberix.model
                         cmCount++;
                     }
                 }
-                cm = cm > 0 ? cm / cmCount : 0;
+                cm = cmCount > 0 ? cm / cmCount : 0;
 
                 for (int p = 0; p < dst.Length; p++)
                 {
@@ -229,8 +229,8 @@ namespace evberix.model
                 double[] ped = _pedestal[a], noise = _inputNoise[a], dst = _sumValues[a];
                 double cms = (threshold ? _sumCmsThreshold : _sumCms)?[a] ?? 0;
                 var source = mode == ViewerMode.hit_counting ? _sumBufferHitCounting
-                           : mode == ViewerMode.raw_data ? (threshold ? _sumBufferThresholdPed : _sumBuffer)
-                           : threshold ? _sumBufferThreshold : _sumBuffer;
+                           : mode == ViewerMode.raw_data ? (threshold ? _sumBufferThreshold : _sumBuffer)
+                           : threshold ? _sumBufferThresholdPed : _sumBuffer;
                 source[a].CopyTo(_sumFrame, out _);
 
                 for (int p = 0; p < dst.Length; p++)

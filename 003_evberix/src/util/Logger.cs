@@ -119,9 +119,10 @@ public class Logger : IDisposable
 
     protected void RunThread()
     {
-        try
+        foreach (var item in _queue.GetConsumingEnumerable())
         {
-            foreach (var item in _queue.GetConsumingEnumerable())
+            // A failed write or handler is reported here, and the thread goes on with the next line.
+            try
             {
                 _writer.WriteLine(item.ToString(_printThreadId));
                 // Flushed per line so the file is current even if the process dies.
@@ -130,10 +131,10 @@ public class Logger : IDisposable
                 // Raised on the logger thread; handlers touching UI must marshal themselves.
                 LogWritten?.Invoke(item);
             }
-        }
-        catch (Exception e)
-        {
-            Console.Error.WriteLine($"Logger thread exception: {e}");
+            catch (Exception e)
+            {
+                Console.Error.WriteLine($"Logger thread exception: {e}");
+            }
         }
 
         Console.WriteLine("Logger thread exiting gracefully.");

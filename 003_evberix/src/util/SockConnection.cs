@@ -19,7 +19,7 @@ public class SockConnection
 
     public bool TcpConnect(string addr, int port)
     {
-        if (tcpClient != null && tcpClient.Connected)
+        if (tcpClient != null)
             TcpDisconnect();
 
         tcpClient = new TcpClient();
@@ -56,11 +56,13 @@ public class SockConnection
         return true;
     }
 
-    public bool UdpConnect(string addr, int port)
+    public bool UdpConnect(string addr, int port, int timeoutMsec = 1000)
     {
         UdpDisconnect();
         udpClient = new UdpClient();
         udpClient.Connect(addr, port);
+        // A reply that does not come within this time makes UdpSendRead throw a SocketException.
+        udpClient.Client.ReceiveTimeout = timeoutMsec;
         return true;
     }
 
